@@ -16,6 +16,7 @@ namespace TestWebPart
     public class RetrievePresenterTest : TestVacancyBase,IListVacancyView
     {
         private DataTable _vacancies;
+        private DORDATIA.OpenVacancyWebPart.Model.Vacancy _vacancy;
 
         public DataTable Vacancies
         {
@@ -24,9 +25,8 @@ namespace TestWebPart
 
         public DORDATIA.OpenVacancyWebPart.Model.Vacancy Vacancy
         {
-            // Single vacancies and permission flags pushed by the presenter are ignored, because
-            // these tests only check list results.
-            set { }
+            // Records the single vacancy the presenter pushes. Permission flags are ignored.
+            set { _vacancy = value; }
         }
 
         RetrieveVacancyPresenter presenter;
@@ -51,6 +51,26 @@ namespace TestWebPart
             presenter.SearchVacancy("Fresher", "Full Time", "Open");
             Assert.AreEqual(1, _vacancies.Rows.Count, "Search Function retrieves wrong");
             Assert.AreEqual(Fresher1.JobTitle, _vacancies.Rows[0]["JobTitle"].ToString(), "Search Function retrieves wrong value");
+        }
+
+        [Test]
+        public void SearchVacancies_EmptyCriteriaListAll_MarkupMatchesNothing()
+        {
+            presenter.SearchVacancy("", "", "");
+            Assert.AreEqual(3, _vacancies.Rows.Count, "Empty criteria must not filter");
+
+            // The title is escaped into the CAML, so it is searched for rather than breaking the query.
+            presenter.SearchVacancy("<Fresher & '", "", "");
+            Assert.AreEqual(0, _vacancies.Rows.Count);
+        }
+
+        [Test]
+        public void GetVacancyById_PushesVacancy()
+        {
+            presenter.GetVacancyById(3);
+            Assert.AreEqual(Fresher3.JobTitle, _vacancy.JobTitle);
+            Assert.AreEqual(Fresher3.ReferralBonus, _vacancy.ReferralBonus);
+            Assert.AreEqual(Fresher3.CreatedDay, _vacancy.CreatedDay);
         }
 
         #region IListVacancyView Members
