@@ -60,22 +60,24 @@ namespace TestWebPart
             _contribute.AddNewVacancy(Url, ListTestName, _vacancy);
 
 
-            // Opens its own site and web, which are never disposed, to read the newest item.
-            SPSite _oSPSite = new SPSite(Url);
-            SPWeb _oSPWeb = _oSPSite.OpenWeb();
-            SPList _oList = _oSPWeb.Lists[ListTestName];
+            // Opens its own site and web to read the newest item, and disposes them after.
+            using (SPSite _oSPSite = new SPSite(Url))
+            using (SPWeb _oSPWeb = _oSPSite.OpenWeb())
+            {
+                SPList _oList = _oSPWeb.Lists[ListTestName];
 
-            SPQuery query = new SPQuery();
-            query.RowLimit = 1;
-            // Sorting by ID descending with one row returns the most recently added item.
-            query.Query = "<OrderBy><FieldRef Name='ID' Ascending='FALSE' /></OrderBy>";
+                SPQuery query = new SPQuery();
+                query.RowLimit = 1;
+                // Sorting by ID descending with one row returns the most recently added item.
+                query.Query = "<OrderBy><FieldRef Name='ID' Ascending='FALSE' /></OrderBy>";
 
-            SPListItem item = _oList.GetItems(query).Cast<SPListItem>().FirstOrDefault();
-            Vacancy result = VacancyUltility.ConvertSPListItemToVacancy(item);
+                SPListItem item = _oList.GetItems(query).Cast<SPListItem>().FirstOrDefault();
+                Vacancy result = VacancyUltility.ConvertSPListItemToVacancy(item);
 
-            // Compares against the shared Fresher1 object, whose title was just changed to the
-            // inserted value.
-            Assert.AreEqual(_vacancy.JobTitle, result.JobTitle);
+                // Compares against the shared Fresher1 object, whose title was just changed to the
+                // inserted value.
+                Assert.AreEqual(_vacancy.JobTitle, result.JobTitle);
+            }
 
              
         }
