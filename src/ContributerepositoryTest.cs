@@ -27,8 +27,7 @@ namespace TestWebPart
         {
             // The assignment makes _vacancy the same object as Fresher1, so setting the title also
             // changes Fresher1 for any later test in this fixture.
-            Vacancy _vacancy = new Vacancy();
-            _vacancy = Fresher1;
+            Vacancy _vacancy = Fresher1;
             _vacancy.JobTitle = "T.User Update";
             
             _contribute.EditVacancy(Url, ListTestName, _vacancy);
@@ -53,8 +52,7 @@ namespace TestWebPart
         [Test]
         public void InsertVacancy_Successful()
         {
-            Vacancy _vacancy = new Vacancy();
-            _vacancy = Fresher1;
+            Vacancy _vacancy = Fresher1;
             _vacancy.JobTitle = "TU insert new 1";
 
             _contribute.AddNewVacancy(Url, ListTestName, _vacancy);
